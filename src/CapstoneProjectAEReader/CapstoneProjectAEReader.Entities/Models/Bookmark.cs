@@ -1,0 +1,10 @@
+using System;
+
+namespace CapstoneProjectAEReader.Entities.Models
+{
+    [Serializable]
+    public class Bookmark
+    {
+        public int Bookmarkid { get; set; }
+    }
+}
