@@ -292,16 +292,16 @@ namespace CapstoneProjectAEReader.DataAccess.DBAccess
 
         public void UpdateBookmark(Bookmark temp)
         {
-            var note = _dto.Bookmark.Find(e => e.Bookmarkid == temp.Bookmarkid);
-            var x = _dto.Bookmark.IndexOf(note);
+            var bookmark = _dto.Bookmark.Find(e => e.Bookmarkid == temp.Bookmarkid);
+            var x = _dto.Bookmark.IndexOf(bookmark);
             _dto.Bookmark[x] = temp;
             CommitData(_dto);
         }
 
         public void DeleteBookmark(Bookmark temp)
         {
-            var note = _dto.Bookmark.Find(e => e.Bookmarkid == temp.Bookmarkid);
-            var x = _dto.Bookmark.IndexOf(note);
+            var bookmark = _dto.Bookmark.Find(e => e.Bookmarkid == temp.Bookmarkid);
+            var x = _dto.Bookmark.IndexOf(bookmark);
             _dto.Bookmark.RemoveAt(x);
             CommitData(_dto);
         }
